@@ -1,0 +1,9 @@
+/// <summary>
+/// Endless runs and story missions; Mission is another name for Story.
+/// </summary>
+public enum GameType
+{
+    Endless,
+    Story,
+    Mission = Story
+}
