@@ -42,6 +42,7 @@ public class EnvironmentBuilder : MonoBehaviour {
             if (randomGaps)
                 newGap = Random.Range(minGap, maxGap);
             SpawnTile(new Vector2(lastSpawnX, newXPos + yModifier));
+            SpawnCoinCurve(new Vector2(lastSpawnX, newXPos));
             lastSpawnGap = newGap;
             // The next spawn point is the width of the tile just placed plus a gap, e.g. 12 + 3 =
             // 15 units further on.

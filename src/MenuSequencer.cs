@@ -109,8 +109,7 @@ public class MenuSequenceDisplayer : MonoBehaviour
 
         seq.currentAlpha = seq.startAlpha;
 
-        // The last alpha set is taken at t below time. Example: time 1 with fadeStep 0.25 stops at
-        // 75% of the way.
+        // Steps while t is below time, then ends exactly at endAlpha.
         while (t < seq.time)
         {
             seq.SetAlpha(Mathf.Lerp(seq.startAlpha, seq.endAlpha, t / seq.time));
@@ -120,6 +119,7 @@ public class MenuSequenceDisplayer : MonoBehaviour
 
             yield return new WaitForSecondsRealtime(fadeStep);
         }
+        seq.SetAlpha(seq.endAlpha);
     }
 
     //Does the oposite of above, for the closing animation
@@ -137,6 +137,7 @@ public class MenuSequenceDisplayer : MonoBehaviour
 
             yield return new WaitForSecondsRealtime(fadeStep);
         }
+        seq.SetAlpha(seq.startAlpha);
     }
 
     public void Close()

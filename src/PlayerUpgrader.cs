@@ -19,6 +19,9 @@ public class PlayerUpgrader : MonoBehaviour
     [Space]
     public bool setupStats = true;
 
+    // A run's hero (stats on) is set up when it starts; the menu and the shop call Setup themselves.
+    void Start() { if (setupStats) { Setup(); } }
+
     /// <summary>
     /// Applies the equipped armor's sprites. If setupStats is set, it also applies the armor's
     /// health and the weapon's rope colour and damage.

@@ -59,6 +59,7 @@ public class ShopOverseer : MonoBehaviour
     {
         // Requires a "credits" entry in currencyD.
         creditsText.text = DataCarrier.instance.currencyD["credits"].data.ToString();
+        missionText.text = DataStore.instance.selectedScene;
 
         foreach (ShopItemMaster itemMaster in itemMasters) {
             itemMaster.Setup(selectedType);
@@ -110,7 +111,8 @@ public class ShopOverseer : MonoBehaviour
     public void StartGame() 
     {
         decorAnim.SetTrigger("exit");
-        SceneChanger.instance.LoadScene("Endless");
+        AdsManager.instance.HideBanner();
+        SceneChanger.instance.LoadScene(DataStore.instance.selectedScene);
         // Detaches the reward handler before leaving so a destroyed shop is not called.
         AdsManager.instance.rewardBasedVideo.OnAdRewarded -= AddMoney;
     }

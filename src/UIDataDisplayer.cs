@@ -33,6 +33,9 @@ public class UIDataDisplayer : MonoBehaviour
             player = GameObject.Find("Player").GetComponent<BasicUnit>();
         else
             Debug.LogWarning("Cannot find Player");
+
+        if (primaryObjective != null)
+            objectiveDesc.text = primaryObjective.GetObjectiveString();
     }
 
     void Update()

@@ -1,0 +1,77 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Does the engine's part: builds the scenes, runs frames and passes on clicks, keys and touches.
+/// </summary>
+public static class Host
+{
+    public static void Boot(string prefsPath = null)
+    {
+        if (prefsPath != null) PlayerPrefs.path = prefsPath;
+        Scenes.Register();
+        UnityEngine.Random.InitState(1);
+        Engine.Start("Entrance");
+        Engine.Frame();
+    }
+
+    /// <summary>Carries out one command line and returns the screen after it.</summary>
+    public static string Do(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest = string.Join(" ", words.Skip(1));
+        string scene = Engine.sceneName;
+        switch (words.FirstOrDefault())
+        {
+            case "click":
+                Button button = Engine.Components<Button>().FirstOrDefault(b => b.name == rest);
+                if (button == null) return "No button: " + rest + "\n" + Screen();
+                if (button.enabled && button.IsInteractable()) button.onClick.Invoke();
+                Engine.Frame();
+                break;
+            case "key":
+                KeyCode key = Enum.Parse<KeyCode>(words[1], true);
+                Input.Press(key);
+                Engine.Run(words.Length > 2 ? Number(words[2]) : Engine.frameTime);
+                Input.Release(key);
+                break;
+            case "touch":
+                TouchArea area = Engine.Components<TouchArea>().FirstOrDefault();
+                Button areaButton = area == null ? null : area.GetComponent<Button>();
+                if (areaButton != null && areaButton.enabled) area.controller.Rope(new Vector2(Number(words[1]), Number(words[2])));
+                Engine.Frame();
+                break;
+            case "wait":
+                Engine.Run(Number(words[1]));
+                break;
+            default:
+                return "Commands: click NAME, key KEY [SECONDS], touch X Y, wait SECONDS\n" + Screen();
+        }
+        // A scene loaded by the command shows after its first frame, once its scripts have started.
+        if (Engine.sceneName != scene) Engine.Frame();
+        return Screen();
+    }
+
+    static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
+
+    /// <summary>The scene's name, then each active Text as "ObjectName: text".</summary>
+    public static string Screen() =>
+        string.Join("\n", new[] { "== " + Engine.sceneName }.Concat(
+            Engine.Components<Text>().Where(t => t.enabled).Select(t => t.name + ": " + t.text.Replace("\n", " "))));
+
+    public static void Main(string[] args)
+    {
+        Boot(args.FirstOrDefault());
+        Console.WriteLine(Screen());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0) continue;
+            Console.WriteLine("> " + line);
+            Console.WriteLine(Do(line));
+        }
+    }
+}
