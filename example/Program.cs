@@ -23,7 +23,7 @@ public static class Host
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = string.Join(" ", words.Skip(1));
-        string scene = Engine.sceneName;
+        int loads = Engine.sceneLoads;
         switch (words.FirstOrDefault())
         {
             case "click":
@@ -51,7 +51,7 @@ public static class Host
                 return "Commands: click NAME, key KEY [SECONDS], touch X Y, wait SECONDS\n" + Screen();
         }
         // A scene loaded by the command shows after its first frame, once its scripts have started.
-        if (Engine.sceneName != scene) Engine.Frame();
+        if (Engine.sceneLoads != loads) Engine.Frame();
         return Screen();
     }
 

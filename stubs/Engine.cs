@@ -14,6 +14,7 @@ namespace UnityEngine
         public const float frameTime = 0.02f;
         public static string[] layers = { "Default" };
         public static string sceneName { get; private set; }
+        public static int sceneLoads { get; private set; }
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Delayed> invokes = new List<Delayed>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -105,6 +106,7 @@ namespace UnityEngine
         static void Build(string name)
         {
             sceneName = name;
+            sceneLoads++;
             building = true;
             scenes[name]();
             building = false;
