@@ -44,6 +44,16 @@ public class Play : IDisposable
         return play;
     }
 
+    /// <summary>Only flat ground from here on, and no enemies about.</summary>
+    public Play Calm()
+    {
+        var builder = Get<EnvironmentBuilder>();
+        builder.blocks.Skip(1).ToList().ForEach(b => b.spawnAmount = 0);
+        builder.spawningPool.Clear();
+        foreach (EnemyAI enemy in Engine.Components<EnemyAI>().ToList()) UnityEngine.Object.Destroy(enemy.gameObject);
+        return this;
+    }
+
     public void Dispose() => File.Delete(prefs);
 }
 

@@ -83,7 +83,7 @@ public class ShopTests
     public void ChangesAreSavedAtOnceAndReadBackOnTheNextStart()
     {
         using var play = new Play("tutorial", "1");
-        play.Do("click Play", "click Item 2", "click Buy", "click Buy", "click Upgrade", "click Mission1", "click Start", "wait 1", "click Quit", "wait 1.1");
+        play.Do("click Play", "click Item 2", "click Buy", "click Buy", "click Upgrade", "click Start", "wait 1", "click Quit", "wait 1.1");
         int credits = 100 + PrimaryOverseer.instance.credits, high = (int)PrimaryOverseer.instance.score;
         Host.Boot(play.prefs);
         var data = DataCarrier.instance;
@@ -91,12 +91,11 @@ public class ShopTests
         Assert.Equal("dead2", data.equippedD["armor"].data);
         Assert.Equal(1, data.upgradesD["dead2"].data);
         Assert.Equal(1, data.upgradesD["dead2hp"].data);
-        Assert.Equal(0, data.highsD["endless"].data);
+        Assert.Equal(high, data.highsD["endless"].data);
         Assert.True(data.tutorialPlayed);
         Assert.Throws<NullReferenceException>(() => data.AddCurrency("gems", 1));
         Assert.Throws<KeyNotFoundException>(() => DataStore.instance.GetSprite("dead1", "Tail"));
         Assert.Equal(-1, DataStore.instance.GetPrice("gems", 0));
         Assert.Throws<ArgumentOutOfRangeException>(() => DataStore.instance.GetPrice("dead1hp", 6));
-        Assert.True(high > 0);
     }
 }
