@@ -5,11 +5,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
@@ -67,7 +63,7 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("Ad: rewarded video shown");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "video", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = Engine.frameTime;
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
 
@@ -20,14 +19,13 @@ namespace UnityEngine
         {
             frameCount++;
             deltaTime = Engine.frameTime * timeScale;
-            time += deltaTime;
             unscaledTime += Engine.frameTime;
         }
 
         internal static void Reset()
         {
             timeScale = 1;
-            deltaTime = time = 0;
+            deltaTime = 0;
         }
     }
 
