@@ -294,15 +294,18 @@ public static class Scenes
         motor.moveSpd = 3;
         motor.maxSpd = 2;
         motor.fwdSpdAmp = 1;
+        // The weapon stops the enemy, strikes where it stands and hops it back.
         GameObject weapon = Obj("Weapon", g);
+        StopAction stop = Add<StopAction>(weapon);
         DamageAction hit = Add<DamageAction>(weapon, d => { d.user = unit; d.damage = 10; d.radius = 1.5f; });
+        RocketBoostAction hop = Add<RocketBoostAction>(weapon, r => r.boostForce = new Vector2(2, 3));
         Add<EnemyAI>(g, ai =>
         {
             ai.user = unit;
             ai.movement = motor;
             ai.weaponRange = 1.5f;
             ai.moveRange = 8;
-            ai.weapon = Add<Ability>(weapon, a => { a.actions = new List<AbilityAction> { hit }; a.cooldown = 1; });
+            ai.weapon = Add<Ability>(weapon, a => { a.actions = new List<AbilityAction> { stop, hit, hop }; a.cooldown = 1; });
         });
         Add<Ropeable>(g);
         Add<PullResistor>(g, p => p.speedBound = new Vector2(3, 6));
@@ -513,10 +516,11 @@ public static class Scenes
         {
             GameObject g = Obj(name, tutorialObject, x, 0);
             Add<BoxCollider2D>(g, c => { c.isTrigger = true; c.size = new Vector2(1, 20); });
+            TutorialSet set = Add<TutorialSet>(g, s => s.displayedObjects = hint == null ? new List<GameObject>() : new List<GameObject> { next.gameObject, hint });
             Add<TutorialTrigger>(g, t =>
             {
                 t.displayText = text;
-                t.shownObjects = hint == null ? new List<GameObject>() : new List<GameObject> { next.gameObject, hint };
+                t.shownObjects = set.displayedObjects;
                 t.enabledControls = control == null ? new List<MonoBehaviour>() : new List<MonoBehaviour> { control };
                 t.finishTutorial = finish;
             });

@@ -113,6 +113,7 @@ public class RunTests
         BasicUnit attacker = Spawn.Enemy(hero.transform.position.x + 1);
         play.Do("wait 0.1");
         Assert.Equal(40, hero.hp);
+        Assert.True(attacker.GetComponent<Rigidbody2D>().velocity.x > 0 && attacker.GetComponent<Rigidbody2D>().velocity.y > 0);
         play.Do("wait 0.5");
         Assert.Equal(40, hero.hp);
         var bar = Play.Get<ObjectBarDisplay>("HP bar").GetComponentsInChildren<TargetImage>().Select(t => t.target.fillAmount);

@@ -85,6 +85,7 @@ public class ShopTests
         using var play = new Play("tutorial", "1");
         play.Do("click Play", "click Item 2", "click Buy", "click Buy", "click Upgrade", "click Start", "wait 1", "click Quit", "wait 1.1");
         int credits = 100 + PrimaryOverseer.instance.credits, high = (int)PrimaryOverseer.instance.score;
+        DataCarrier.instance.AddGame();
         Host.Boot(play.prefs);
         var data = DataCarrier.instance;
         Assert.Equal(credits, data.currencyD["credits"].data);
@@ -93,6 +94,7 @@ public class ShopTests
         Assert.Equal(1, data.upgradesD["dead2hp"].data);
         Assert.Equal(high, data.highsD["endless"].data);
         Assert.True(data.tutorialPlayed);
+        Assert.Equal(1, data.gamesPlayed);
         Assert.Throws<NullReferenceException>(() => data.AddCurrency("gems", 1));
         Assert.Throws<KeyNotFoundException>(() => DataStore.instance.GetSprite("dead1", "Tail"));
         Assert.Equal(-1, DataStore.instance.GetPrice("gems", 0));
