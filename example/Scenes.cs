@@ -43,8 +43,7 @@ public static class Scenes
     /// <summary>A button that shows its name and calls onClick when pressed.</summary>
     static Button Btn(string name, Action onClick, GameObject parent = null, bool showName = true)
     {
-        GameObject g = Obj(name, parent);
-        if (showName) Add<Text>(g, t => t.text = name);
+        GameObject g = showName ? Label(name, name, parent).gameObject : Obj(name, parent);
         return Add<Button>(g, b => b.onClick.AddListener(onClick));
     }
 
@@ -92,6 +91,9 @@ public static class Scenes
     static MenuSequence Fade(CanvasGroup group, float time, float startNext) =>
         new MenuSequence { cGroups = new List<CanvasGroup> { group }, startAlpha = 0, endAlpha = 1, time = time, startNext = startNext };
 
+    static MenuSequenceDisplayer Sequencer(GameObject host, params MenuSequence[] sequences) =>
+        Add<MenuSequenceDisplayer>(host, s => { s.sequences = sequences.ToList(); s.fadeStep = 0.05f; });
+
     static IntNamedData Int(string name, int data, int limit = 0) => new IntNamedData { name = name, data = data, dataLimit = limit };
 
     static IntSeriesData Prices(string name, params int[] numbers) => new IntSeriesData { seriesName = name, numbers = numbers.ToList() };
@@ -131,12 +133,7 @@ public static class Scenes
         Btn("Rate", overseer.RateUs, buttons);
         Btn("More games", overseer.MoreGames, buttons);
         Btn("Privacy", overseer.PrivacyPolicy, buttons);
-        Add<MenuSequenceDisplayer>(menu, s =>
-        {
-            s.sequences = new List<MenuSequence> { Fade(Add<CanvasGroup>(title), 0.5f, 0.25f), Fade(Add<CanvasGroup>(buttons), 0.5f, 0) };
-            s.fadeStep = 0.05f;
-            s.startOnStart = true;
-        });
+        Sequencer(menu, Fade(Add<CanvasGroup>(title), 0.5f, 0.25f), Fade(Add<CanvasGroup>(buttons), 0.5f, 0)).startOnStart = true;
         GameObject splash = Obj("Splash", menu);
         Add<AutoFader>(splash, f => { f.grp = Add<CanvasGroup>(splash); f.waitTime = 1; f.dissapearTime = 0.5f; });
 
@@ -470,8 +467,8 @@ public static class Scenes
             Btn("Level select", overseer.LevelSelect, g.gameOverPanel);
             Btn("Shop", overseer.Shop, g.gameOverPanel);
             g.gameOverDelay = 1;
-            g.GOSeqEndless = Add<MenuSequenceDisplayer>(over, s => { s.sequences = new List<MenuSequence> { Fade(Add<CanvasGroup>(g.endlessPanel), 0.5f, 0) }; s.fadeStep = 0.05f; });
-            g.GOSeqMission = Add<MenuSequenceDisplayer>(over, s => { s.sequences = new List<MenuSequence> { Fade(Add<CanvasGroup>(g.missionPanel), 0.5f, 0) }; s.fadeStep = 0.05f; });
+            g.GOSeqEndless = Sequencer(over, Fade(Add<CanvasGroup>(g.endlessPanel), 0.5f, 0));
+            g.GOSeqMission = Sequencer(over, Fade(Add<CanvasGroup>(g.missionPanel), 0.5f, 0));
         });
         extras?.Invoke(parts);
     }

@@ -72,7 +72,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => GetComponents<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>() =>
             activeInHierarchy ? GetComponents<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray() : new T[0];
