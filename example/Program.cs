@@ -57,10 +57,30 @@ public static class Host
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-    /// <summary>The scene's name, then each active Text as "ObjectName: text".</summary>
+    /// <summary>
+    /// What the engine would draw: the scene's name, each active Text as "ObjectName: text" (with its
+    /// alpha when faded), each unit's place and hp, each bar's block fills and each Image's sprite.
+    /// </summary>
     public static string Screen() =>
-        string.Join("\n", new[] { "== " + Engine.sceneName }.Concat(
-            Engine.Components<Text>().Where(t => t.enabled).Select(t => t.name + ": " + t.text.Replace("\n", " "))));
+        string.Join("\n", new[] { "== " + Engine.sceneName }
+            .Concat(Engine.Components<Text>().Where(t => t.enabled).Select(t => t.name + ": " + t.text.Replace("\n", " ") + Faded(t.transform)))
+            .Concat(Engine.Components<BasicUnit>().Select(u => u.name + " at " + Format(u.transform.position.x, "0.0;-0.0;0.0") + ", " + Format(u.transform.position.y, "0.0;-0.0;0.0") + " hp " + Format(u.hp, "0.#") + "/" + Format(u.maxHp, "0.#")))
+            .Concat(Engine.Components<ObjectBarDisplay>().Select(b => b.name + ": " + string.Join(" ", b.displayContainer.GetComponentsInChildren<TargetImage>().Select(i => Format(i.target.fillAmount, "0.##")))))
+            .Concat(Engine.Components<Image>().Where(i => i.enabled && i.sprite != null).Select(i => i.name + " [" + i.sprite.name + "]")));
+
+    static string Format(float value, string format) => value.ToString(format, CultureInfo.InvariantCulture);
+
+    /// <summary>" (alpha A)" when the CanvasGroups over this object, its own included, fade it.</summary>
+    static string Faded(Transform t)
+    {
+        float alpha = 1;
+        for (; t != null; t = t.parent)
+        {
+            CanvasGroup g = t.GetComponent<CanvasGroup>();
+            if (g != null) alpha *= g.alpha;
+        }
+        return alpha < 1 ? " (alpha " + Format(alpha, "0.##") + ")" : "";
+    }
 
     public static void Main(string[] args)
     {

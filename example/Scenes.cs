@@ -261,7 +261,6 @@ public static class Scenes
         public UIDataDisplayer hud;
         public Button touch, pause;
         public EnvironmentBuilder builder;
-        public GameObject unit;
     }
 
     static BasicUnit Unit(string name, GameObject parent, float x, float hp, Affinity affinity, int layer, out Locomotor motor)
