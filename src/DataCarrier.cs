@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -20,6 +21,8 @@ public class DataCarrier : MonoBehaviour {
     public int gamesPlayed;
     public int rated;
     public bool tutorialPlayed;
+    // Puts back the serialized defaults, kept before the first load, for WipeData.
+    private List<System.Action> defaults = new List<System.Action>();
 
     void Awake() {
         if (instance == null) {
@@ -27,6 +30,7 @@ public class DataCarrier : MonoBehaviour {
             // Loading runs before the dictionaries are built; both share the same objects, so the
             // loaded values show through either view.
             DontDestroyOnLoad(gameObject);
+            KeepDefaults();
             LoadData();
             DictionarySetup();
         } else {
@@ -50,6 +54,17 @@ public class DataCarrier : MonoBehaviour {
         }
         foreach (IntNamedData data in highs) {
             highsD.Add(data.name, data);
+        }
+    }
+
+    void KeepDefaults() {
+        foreach (IntNamedData data in currencies.Concat(missionProgress).Concat(highs).Concat(upgrades)) {
+            int value = data.data;
+            defaults.Add(() => data.data = value);
+        }
+        foreach (StringNamedData data in equippedItems) {
+            string value = data.data;
+            defaults.Add(() => data.data = value);
         }
     }
 
@@ -146,9 +161,9 @@ public class DataCarrier : MonoBehaviour {
 
     public void AddUpgrade(string upgradeName, int upgradeAmount) {
         IntNamedData data = upgrades.Find(f => f.name == upgradeName);
-        // The limit is checked before adding, so an amount above 1 can go past dataLimit.
+        // An amount above 1 stops at dataLimit.
         if (data.data < data.dataLimit) {
-            data.data += upgradeAmount;
+            data.data = Mathf.Min(data.data + upgradeAmount, data.dataLimit);
         }
         SaveData();
     }
@@ -171,9 +186,9 @@ public class DataCarrier : MonoBehaviour {
     }
 
     public void WipeData() {
-        // After deleting, values fall back to what is currently in memory, because LoadData uses
-        // the current data as its defaults.
+        // LoadData uses the current data as its defaults, so the kept defaults are put back first.
         PlayerPrefs.DeleteAll();
+        defaults.ForEach(reset => reset());
         LoadData();
     }
 }

@@ -41,13 +41,14 @@ public class EnvironmentBuilder : MonoBehaviour {
                 newXPos = Random.Range(minGround, maxGround);
             if (randomGaps)
                 newGap = Random.Range(minGap, maxGap);
+            SpawnCoinCurve(new Vector2(lastSpawnX, newXPos + yModifier));
             SpawnTile(new Vector2(lastSpawnX, newXPos + yModifier));
-            SpawnCoinCurve(new Vector2(lastSpawnX, newXPos));
             lastSpawnGap = newGap;
             // The next spawn point is the width of the tile just placed plus a gap, e.g. 12 + 3 =
             // 15 units further on.
             lastSpawnX = lastSpawnX + blockSize + newGap;
-            lastSpawnY = newXPos;
+            // The ground height where the tile just placed ends, its yDifference included.
+            lastSpawnY = newXPos + yModifier;
         }
 
         // Special blocks are added to the current pool once they become ready, so they mix into

@@ -43,9 +43,9 @@ public class ObjectBarDisplay : MonoBehaviour, StatDisplayer
             return;
         }
 
-        // Example: a max of 100 at 25 per block gives 4 blocks. A max of 110 gives 4.4, and the
-        // loop below then builds 5 blocks.
-        blockCount = linkTarget.GetMaxStat(linkId) / amountPerBlock;
+        // Example: a max of 100 at 25 per block gives 4 blocks. A max of 110 gives 4.4, rounded up
+        // to the 5 blocks that the loop below builds.
+        blockCount = Mathf.Ceil(linkTarget.GetMaxStat(linkId) / amountPerBlock);
 
         if (stretchBlock)
             blockWidth = containerWidth / blockCount;

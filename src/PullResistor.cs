@@ -57,7 +57,8 @@ public class PullResistor : MonoBehaviour
     void Enable(float damage)
     {
         enabled = true;
-        // Every hit queues its own Disable call 0.5 seconds later.
+        // Each hit replaces the pending Disable call with one 0.5 seconds later.
+        CancelInvoke("Disable");
         Invoke("Disable", 0.5f);
     }
 

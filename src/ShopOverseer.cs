@@ -50,7 +50,7 @@ public class ShopOverseer : MonoBehaviour
     {
         LoadData();
         AdsManager.instance.RequestRewardBasedVideo();
-        // Handlers are attached each time the shop starts; OnAdLoaded is never detached here.
+        // Handlers are attached each time the shop starts and detached when it is destroyed.
         AdsManager.instance.rewardBasedVideo.OnAdLoaded += ReadyVideoBtn;
         AdsManager.instance.rewardBasedVideo.OnAdRewarded += AddMoney;
     }
@@ -114,6 +114,12 @@ public class ShopOverseer : MonoBehaviour
         AdsManager.instance.HideBanner();
         SceneChanger.instance.LoadScene(DataStore.instance.selectedScene);
         // Detaches the reward handler before leaving so a destroyed shop is not called.
+        AdsManager.instance.rewardBasedVideo.OnAdRewarded -= AddMoney;
+    }
+
+    void OnDestroy()
+    {
+        AdsManager.instance.rewardBasedVideo.OnAdLoaded -= ReadyVideoBtn;
         AdsManager.instance.rewardBasedVideo.OnAdRewarded -= AddMoney;
     }
 

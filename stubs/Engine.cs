@@ -153,7 +153,7 @@ namespace UnityEngine
         internal static void Call(MonoBehaviour m, string name, object argument = null)
         {
             MethodInfo method = Method(m.GetType(), name);
-            if (method == null || m.doomed) return;
+            if (method == null || m.doomed && name != "OnDestroy") return;
             try { method.Invoke(m, method.GetParameters().Length == 0 ? null : new[] { argument }); }
             catch (TargetInvocationException e) { Console.Error.WriteLine(m.name + "." + name + ": " + e.InnerException); }
         }
@@ -198,6 +198,7 @@ namespace UnityEngine
         {
             if (g.destroyed) return;
             foreach (Transform c in g.transform.children.ToList()) DestroyTree(c.gameObject);
+            g.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToList().ForEach(m => Call(m, "OnDestroy"));
             g.components.ForEach(c => c.destroyed = true);
             g.destroyed = true;
             if (g.transform.parentTransform is null) roots.Remove(g); else g.transform.parentTransform.children.Remove(g.transform);

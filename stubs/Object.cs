@@ -148,6 +148,8 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Delayed { target = this, method = methodName, remaining = time });
 
+        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(d => d.target == this && d.method == methodName);
+
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
     }
 

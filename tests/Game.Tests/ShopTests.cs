@@ -80,7 +80,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void ChangesAreSavedAtOnceAndReadBackOnTheNextStart()
+    public void ChangesAreSavedAtOnceAndReadBackOnTheNextStart_UntilTheDataIsWiped()
     {
         using var play = new Play("tutorial", "1");
         play.Do("click Play", "click Item 2", "click Buy", "click Buy", "click Upgrade", "click Start", "wait 1", "click Quit", "wait 1.1");
@@ -99,5 +99,15 @@ public class ShopTests
         Assert.Throws<KeyNotFoundException>(() => DataStore.instance.GetSprite("dead1", "Tail"));
         Assert.Equal(-1, DataStore.instance.GetPrice("gems", 0));
         Assert.Throws<ArgumentOutOfRangeException>(() => DataStore.instance.GetPrice("dead1hp", 6));
+
+        data.WipeData();
+        data.AddCurrency("credits", 1);
+        Host.Boot(play.prefs);
+        data = DataCarrier.instance;
+        Assert.Equal(501, data.currencyD["credits"].data);
+        Assert.Equal("dead1", data.equippedD["armor"].data);
+        Assert.Equal(0, data.upgradesD["dead2"].data);
+        Assert.Equal(0, data.highsD["endless"].data);
+        Assert.False(data.tutorialPlayed);
     }
 }
