@@ -35,20 +35,19 @@ public class EnvironmentBuilder : MonoBehaviour {
         // a few frames.
         if (trackerPosition.position.x > lastSpawnX) {
             float newGap = 0f;
-            // Despite its name this is the ground height (y), not an x position.
-            float newXPos = minGround;
+            float newYPos = minGround;
             if (randomHeights)
-                newXPos = Random.Range(minGround, maxGround);
+                newYPos = Random.Range(minGround, maxGround);
             if (randomGaps)
                 newGap = Random.Range(minGap, maxGap);
-            SpawnCoinCurve(new Vector2(lastSpawnX, newXPos + yModifier));
-            SpawnTile(new Vector2(lastSpawnX, newXPos + yModifier));
+            SpawnCoinCurve(new Vector2(lastSpawnX, newYPos + yModifier));
+            SpawnTile(new Vector2(lastSpawnX, newYPos + yModifier));
             lastSpawnGap = newGap;
             // The next spawn point is the width of the tile just placed plus a gap, e.g. 12 + 3 =
             // 15 units further on.
             lastSpawnX = lastSpawnX + blockSize + newGap;
             // The ground height where the tile just placed ends, its yDifference included.
-            lastSpawnY = newXPos + yModifier;
+            lastSpawnY = newYPos + yModifier;
         }
 
         // Special blocks are added to the current pool once they become ready, so they mix into
@@ -102,8 +101,8 @@ public class EnvironmentBuilder : MonoBehaviour {
         float heightDifference = endY - startY;
 
         for (int i = 0, n = (int)distanceBetween; i < n; i++) {
-            float progress = (float)i / (float)n;
-            // The arc term is 0.5 at the ends and -1.5 at the middle (progress 0.5 gives 0.5 - 0 *
+            float progress = (float)i / n;
+            // The arc term is -1.5 at the ends and 0.5 at the middle (progress 0.5 gives 0.5 - 0 *
             // 4 = 0.5; progress 0 gives 0.5 - 2 = -1.5).
             Instantiate(coin, new Vector3(startX + i, startY + progress * heightDifference + (0.5f - Mathf.Abs(0.5f - progress) * 4) + 3), Quaternion.identity, environmentTransform);
         }
