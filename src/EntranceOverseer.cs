@@ -5,7 +5,7 @@ public class EntranceOverseer : MonoBehaviour {
 
     void Start() {
         // Main menu shows a banner; each exit hides it before loading.
-        AdsManager.instance.ShowBanner();;
+        AdsManager.instance.ShowBanner();
     }
 
     public void LevelSelect() {

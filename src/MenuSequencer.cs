@@ -34,7 +34,7 @@ public class MenuSequence
             {
                 cg.alpha = this.startAlpha;
             }
-        } else if (reverse)
+        } else
         {
             foreach (CanvasGroup cg in cGroups)
             {

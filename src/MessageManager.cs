@@ -31,7 +31,6 @@ public class MessageManager : MonoBehaviour
 
 	public void DisplayMessage(Vector2 position, string msg)
 	{
-        position = new Vector2(position.x, position.y);
         // The position is used as a world position under the message canvas.
         GameObject display = Instantiate(textDisplay, position, Quaternion.identity, messageCanvas.transform);
         display.GetComponent<Text>().text = msg;
@@ -39,7 +38,6 @@ public class MessageManager : MonoBehaviour
 
 	public void DisplayMessage(Vector2 position, string msg, Color textColor)
 	{
-        position = new Vector2(position.x, position.y);
         GameObject display = Instantiate(textDisplay, position, Quaternion.identity, messageCanvas.transform);
         display.GetComponent<Text>().text = msg;
         display.GetComponent<Text>().color = textColor;

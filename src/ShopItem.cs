@@ -29,6 +29,6 @@ public class ShopItem : MonoBehaviour
         // A stored level of 0 means the item is not owned. The unlock price is the level-0 cost.
         itemLocked = DataCarrier.instance.upgradesD[itemCodeName].data == 0;
         itemPrice = DataStore.instance.GetPrice(itemCodeName, 0);
-        isEquipped = DataCarrier.instance.equippedD[type.ToString()].data == itemCodeName;
+        isEquipped = DataCarrier.instance.equippedD[type].data == itemCodeName;
     }
 }

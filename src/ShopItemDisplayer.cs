@@ -79,7 +79,7 @@ public class ShopItemDisplayer : MonoBehaviour
             ShopOverseer.instance.BuyItem(displayedItem.itemCodeName, displayedItem.itemPrice);
         } else
         {
-            ShopOverseer.instance.EquipItem(displayedItem.type.ToString(), displayedItem.itemCodeName);
+            ShopOverseer.instance.EquipItem(displayedItem.type, displayedItem.itemCodeName);
         }
     }
 }

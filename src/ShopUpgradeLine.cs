@@ -39,7 +39,7 @@ public class ShopUpgradeLine : MonoBehaviour, LinkableStat
         {
             // A cost of -1 marks a maxed stat, and the button is made non-interactable along with
             // it.
-            cost = (-1);
+            cost = -1;
             upgradeCost.text = "Max";
             creditsIcon.SetActive(false);
             upgradeButton.interactable = false;
