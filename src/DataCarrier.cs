@@ -144,10 +144,10 @@ public class DataCarrier : MonoBehaviour {
     }
 
     public bool UseCurrency(string currencyName, int amount) {
-        IntNamedData newData = currencies.Find(f => f.name == currencyName);
+        IntNamedData data = currencies.Find(f => f.name == currencyName);
         // A balance equal to the amount can be spent, down to zero.
-        if (newData.data >= amount) {
-            newData.data -= amount;
+        if (data.data >= amount) {
+            data.data -= amount;
             SaveData();
             return true;
         }

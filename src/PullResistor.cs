@@ -79,9 +79,9 @@ public class PullResistor : MonoBehaviour
     /// </summary>
     public float SpecialLerp(float initialValue, float targetValue, float lerpValue)
     {
-        float temp = targetValue - initialValue;
-        temp *= lerpValue;
-        temp *= Time.deltaTime;
-        return initialValue + temp;
+        float diff = targetValue - initialValue;
+        diff *= lerpValue;
+        diff *= Time.deltaTime;
+        return initialValue + diff;
     }
 }
